@@ -1,0 +1,48 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/**
+ * Checks whether the camera is accessible.
+ */
+public class CameraAccess : MonoBehaviour {
+	
+	public Graphic portraitCameraMessage;
+	public Graphic landscapeCameraMessage;
+
+	public Graphic portraitButtons;
+	public Graphic landscapeButtons;
+
+	private bool isCameraAllowed;
+	
+	void OnEnable() {
+		// False between OnEnable and Start, so only the first Update can show the message; Start
+		// always allows the camera.
+		isCameraAllowed = false;
+	}
+
+	void Start() {
+		isCameraAllowed = true;
+	}
+
+	/**
+	 * Shows the menu in different ways.
+	 */
+	void Update() {
+		// Both orientations toggle together; CanvasPicker decides which canvas is seen.
+		if(!isCameraAllowed) {
+			portraitCameraMessage.gameObject.SetActive(true);
+			landscapeCameraMessage.gameObject.SetActive(true);
+			portraitButtons.gameObject.SetActive(false);
+			landscapeButtons.gameObject.SetActive(false);
+		}
+		else {
+			portraitCameraMessage.gameObject.SetActive(false);
+			landscapeCameraMessage.gameObject.SetActive(false);
+			portraitButtons.gameObject.SetActive(true);
+			landscapeButtons.gameObject.SetActive(true);
+		}
+	}
+	
+	public void GoToSettings() {
+	}
+}

@@ -1,0 +1,8 @@
+using Vuforia;
+
+/// <summary>
+/// Concrete subclass so this abstract Vuforia smart terrain behaviour can be attached.
+/// </summary>
+public class SmartTerrainBehaviour : SmartTerrainAbstractBehaviour
+{
+}
