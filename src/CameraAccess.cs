@@ -43,6 +43,20 @@ public class CameraAccess : MonoBehaviour {
 		}
 	}
 	
+	/**
+	 * Opens this app's page of the device settings, where the camera can be allowed.
+	 */
 	public void GoToSettings() {
+		using(AndroidJavaClass activityClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer")) {
+			using(AndroidJavaObject playerActivityContext = activityClass.GetStatic<AndroidJavaObject>("currentActivity")) {
+				using(AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri")) {
+					using(AndroidJavaObject uri = uriClass.CallStatic<AndroidJavaObject>("fromParts", "package", playerActivityContext.Call<string>("getPackageName"), null)) {
+						using(AndroidJavaObject intent = new AndroidJavaObject("android.content.Intent", "android.settings.APPLICATION_DETAILS_SETTINGS", uri)) {
+							playerActivityContext.Call("startActivity", intent);
+						}
+					}
+				}
+			}
+		}
 	}
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Vuforia;
 
 /**
  * Attach this to the camera flip button.

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Vuforia;
 
 /// <summary>
 /// Installs the Vuforia component factory in Awake, which runs before any Start.

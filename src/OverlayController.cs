@@ -1,4 +1,5 @@
 using UnityEngine;
+using Vuforia;
 
 /**
  * Controls motion of the overlays.
