@@ -27,8 +27,8 @@ namespace UnityEngine {
 		public bool enabled = true;
 		public Material[] sharedMaterials = { new Material() };
 		public Material sharedMaterial { get { return sharedMaterials[0]; } set { sharedMaterials[0] = value; } }
-		public Material material { get { return sharedMaterial; } set { sharedMaterial = value; } }
-		public Material[] materials { get { return sharedMaterials; } set { sharedMaterials = value; } }
+		public Material material { get { return sharedMaterial; } }
+		public Material[] materials { get { return sharedMaterials; } }
 	}
 
 	public class MeshRenderer : Renderer {}

@@ -136,9 +136,6 @@ namespace UnityEngine {
 		static readonly HttpClient client = new HttpClient();
 		static readonly List<Task> requests = new List<Task>();
 
-		public string error { get; private set; }
-		public string text { get; private set; }
-
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers) {
 			HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Post, url) { Content = new ByteArrayContent(postData) };
 			foreach(KeyValuePair<string, string> header in headers) {
@@ -147,15 +144,14 @@ namespace UnityEngine {
 			lock(requests) requests.Add(Send(request));
 		}
 
-		async Task Send(HttpRequestMessage request) {
+		/** Failures are logged, as the scripts read no answer. */
+		static async Task Send(HttpRequestMessage request) {
 			try {
 				HttpResponseMessage response = await client.SendAsync(request);
-				text = await response.Content.ReadAsStringAsync();
-				if(!response.IsSuccessStatusCode) error = (int)response.StatusCode + " " + response.ReasonPhrase;
+				if(!response.IsSuccessStatusCode) Debug.Log("WWW: " + request.RequestUri + ": " + (int)response.StatusCode + " " + response.ReasonPhrase);
 			} catch(Exception e) {
-				error = e.Message;
+				Debug.Log("WWW: " + request.RequestUri + ": " + e.Message);
 			}
-			if(error != null) Debug.Log("WWW: " + request.RequestUri + ": " + error);
 		}
 
 		/** Host call: waits for the requests started so far. */
