@@ -106,14 +106,15 @@ namespace UnityEngine {
 			expression = args.Length == 0 ? className : "new " + className + Arguments(args);
 		}
 
-		public void Call(string methodName, params object[] args) { Record(expression + "." + methodName + Arguments(args)); }
-		public T Call<T>(string methodName, params object[] args) { return Result<T>(Record(expression + "." + methodName + Arguments(args))); }
-		public T CallStatic<T>(string methodName, params object[] args) { return Result<T>(Record(expression + "." + methodName + Arguments(args))); }
+		public void Call(string methodName, params object[] args) { Record(methodName, args); }
+		public T Call<T>(string methodName, params object[] args) { return Result<T>(Record(methodName, args)); }
+		public T CallStatic<T>(string methodName, params object[] args) { return Result<T>(Record(methodName, args)); }
 		public T GetStatic<T>(string fieldName) { return Result<T>(expression + "." + fieldName); }
 		public void Dispose() {}
 		public override string ToString() { return expression; }
 
-		static string Record(string call) {
+		string Record(string methodName, object[] args) {
+			string call = expression + "." + methodName + Arguments(args);
 			Debug.Log("Android: " + call);
 			calls.Add(call);
 			return call;
