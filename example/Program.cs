@@ -41,7 +41,7 @@ public static class Program {
 		EasyTouch.On_PinchEnd(new Gesture());
 		Step("Dragged, twisted and pinched", 1, cutout.Describe);
 		cutout.screenshotHandler.TakeScreenshot();
-		Step("Screenshot taken", 60, () => "PNG " + Newest(Path.Combine(Application.persistentDataPath, "Tellefen")) + "; " + cutout.stateMachine.state);
+		Step("Screenshot taken", 60, () => Screenshot(cutout.stateMachine));
 		cutout.shareHandler.Share();
 		Step("Shared", 1, cutout.Describe);
 		cutout.overlayController.ZoomOut();
@@ -71,7 +71,7 @@ public static class Program {
 		ar.luckTarget.OnTrackerUpdate(TrackableBehaviour.Status.NOT_FOUND);
 		Step("Character's target lost", 1, ar.Describe);
 		ar.screenshotHandler.TakeScreenshot();
-		Step("Screenshot taken", 60, () => "PNG " + Newest(Path.Combine(Application.persistentDataPath, "Tellefen")) + "; " + ar.stateMachine.state);
+		Step("Screenshot taken", 60, () => Screenshot(ar.stateMachine));
 
 		WWW.WaitForRequests();
 		Console.WriteLine("Visit ended");
@@ -82,7 +82,9 @@ public static class Program {
 		Console.WriteLine("== " + title + ": " + state());
 	}
 
-	static string Newest(string folder) {
-		return new DirectoryInfo(folder).GetFiles("Screenshot-*.png").OrderBy(f => f.LastWriteTimeUtc).Last().FullName;
+	/** The newest screenshot's path and the state after it. */
+	static string Screenshot(StateMachine stateMachine) {
+		DirectoryInfo folder = new DirectoryInfo(Path.Combine(Application.persistentDataPath, "Tellefen"));
+		return "PNG " + folder.GetFiles("Screenshot-*.png").OrderBy(f => f.LastWriteTimeUtc).Last().FullName + "; " + stateMachine.state;
 	}
 }
