@@ -14,9 +14,9 @@ public class CameraAccess : MonoBehaviour {
 
 	private bool isCameraAllowed;
 	
-	void OnEnable() {
-		// False between OnEnable and Start, so only the first Update can show the message; Start
-		// always allows the camera.
+	void Awake() {
+		// False until Start, which always allows the camera; a later disable and enable keeps what
+		// Start decided.
 		isCameraAllowed = false;
 	}
 

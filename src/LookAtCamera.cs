@@ -13,9 +13,9 @@ public class LookAtCamera : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The look-at position is set every frame, but weight 1 only while looking is true.
+	/// The look-at position is set in every IK pass, but weight 1 only while looking is true.
 	/// </summary>
-	void Update ()
+	void OnAnimatorIK (int layerIndex)
 	{
 		animCtrl.SetLookAtPosition (lookAtCamera.transform.position);
 

@@ -82,6 +82,12 @@ public class MenuSceneTests : SceneTest {
 		Assert.False(scene.portraitCameraMessage.gameObject.activeSelf);
 		Assert.False(scene.landscapeCameraMessage.gameObject.activeSelf);
 
+		scene.cameraAccess.enabled = false;
+		scene.cameraAccess.enabled = true;
+		Engine.RunFrame();
+		Assert.True(scene.portraitButtons.gameObject.activeSelf);
+		Assert.False(scene.portraitCameraMessage.gameObject.activeSelf);
+
 		scene.cameraAccess.GoToSettings();
 		Assert.Contains("com.unity3d.player.UnityPlayer.currentActivity.startActivity(new android.content.Intent(android.settings.APPLICATION_DETAILS_SETTINGS, "
 			+ "android.net.Uri.fromParts(package, com.unity3d.player.UnityPlayer.currentActivity.getPackageName(), null)))", AndroidJavaObject.calls);

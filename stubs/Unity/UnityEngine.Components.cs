@@ -45,14 +45,18 @@ namespace UnityEngine {
 		public bool enabled = true;
 	}
 
-	/** Keeps the triggers fired and the look-at settings, in order, for the host to read. */
+	/**
+	 * Keeps the triggers fired and the look-at settings, in order, for the host to read. As in the
+	 * engine, the look-at settings take effect only during the IK pass (OnAnimatorIK).
+	 */
 	public class Animator : Behaviour {
 		public readonly List<string> firedTriggers = new List<string>();
 		public Vector3 lookAtPosition;
 		public float lookAtWeight;
+		internal bool inIKPass;
 		public void SetTrigger(string name) { firedTriggers.Add(name); }
-		public void SetLookAtPosition(Vector3 position) { lookAtPosition = position; }
-		public void SetLookAtWeight(float weight) { lookAtWeight = weight; }
+		public void SetLookAtPosition(Vector3 position) { if(inIKPass) lookAtPosition = position; }
+		public void SetLookAtWeight(float weight) { if(inIKPass) lookAtWeight = weight; }
 	}
 
 	/** Plays until stopped: there is no clip to end. */

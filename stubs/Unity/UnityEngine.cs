@@ -126,8 +126,8 @@ namespace UnityEngine {
 	public class WaitForEndOfFrame {}
 
 	/**
-	 * The engine calls Awake, OnEnable, Start, Update, LateUpdate, OnGUI, OnDisable and OnDestroy by
-	 * name, private or public, declared here or in a base class.
+	 * The engine calls Awake, OnEnable, Start, Update, OnAnimatorIK, LateUpdate, OnGUI, OnDisable and
+	 * OnDestroy by name, private or public, declared here or in a base class.
 	 */
 	public class MonoBehaviour : Behaviour {
 		internal bool awoken, started, onEnabled;
@@ -170,8 +170,8 @@ namespace UnityEngine {
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 
 		/**
-		 * One frame: Start for new behaviours, Update, coroutines, LateUpdate, OnGUI, end-of-frame
-		 * coroutines, then pending destroys. Time advances by the fixed deltaTime.
+		 * One frame: Start for new behaviours, Update, coroutines, the animators' IK pass, LateUpdate,
+		 * OnGUI, end-of-frame coroutines, then pending destroys. Time advances by the fixed deltaTime.
 		 */
 		public static void RunFrame() {
 			foreach(MonoBehaviour b in behaviours.ToList()) {
@@ -180,6 +180,11 @@ namespace UnityEngine {
 			SendAll("Update");
 			Resume(c => !(c.routine.Current is WaitForEndOfFrame) && c.frame < Time.frameCount
 				&& (!(c.routine.Current is WaitForSeconds) || Time.time >= c.since + ((WaitForSeconds)c.routine.Current).seconds));
+			foreach(Animator animator in Object.FindObjectsOfType<Animator>().Where(a => a.enabled)) {
+				animator.inIKPass = true;
+				foreach(MonoBehaviour b in animator.gameObject.components.OfType<MonoBehaviour>().Where(b => b.onEnabled && b.started).ToList()) Send(b, "OnAnimatorIK", 0);
+				animator.inIKPass = false;
+			}
 			SendAll("LateUpdate");
 			SendAll("OnGUI");
 			Resume(c => c.routine.Current is WaitForEndOfFrame);
