@@ -11,19 +11,20 @@ public class ARController : MonoBehaviour
 	void OnEnable()
 	{
 		EasyTouch.On_SimpleTap += OnSimpleTap;
-		// Each enable returns the scene to NotReady and waits for another tap.
+		// Each enable returns the scene to NotReady, shows the instructions and waits for another tap.
 		stateMachine.state = StateMachine.SceneState.NotReady;
 		showMessage = true;
+		arInstructionsCanvas.gameObject.SetActive(true);
 	}
 
-	void OnDestroy()
+	void OnDisable()
 	{
 		EasyTouch.On_SimpleTap -= OnSimpleTap;
 	}
 
 	void Update()
 	{
-		// The canvas is only ever deactivated here, never reactivated.
+		// A tap hides the canvas here; OnEnable shows it again.
 		if (!showMessage)
 		{
 			arInstructionsCanvas.gameObject.SetActive (false);

@@ -65,7 +65,7 @@ public class OverlayController : MonoBehaviour {
 		stateMachine.pickedState = StateMachine.PickedState.Picking;
 	}
 
-	void OnDestroy() {
+	void OnDisable() {
 		EasyTouch.On_Twist -= OnTwist;
 		EasyTouch.On_PinchIn -= OnPinchIn;
 		EasyTouch.On_PinchOut -= OnPinchOut;
@@ -194,7 +194,7 @@ public class OverlayController : MonoBehaviour {
 		for(int i = 0; i < overlays.Length; i++) {
 			// A flip snaps overlays back to their stored positions at once, without animation.
 			overlays[i].transform.position = overlayOriginalPositions[i];
-			overlays[i].transform.rotation = new Quaternion(0, 0, 0, 0);
+			overlays[i].transform.rotation = Quaternion.identity;
 		}
 
 		for(int i = 0; i < overlays.Length; i++) {
