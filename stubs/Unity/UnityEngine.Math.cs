@@ -51,7 +51,7 @@ namespace UnityEngine {
 			return new Vector3(r.X, r.Y, r.Z);
 		}
 
-		internal Quaternion Normalized() { return N.LengthSquared() == 0 ? identity : From(SN.Quaternion.Normalize(N)); }
+		internal Quaternion Normalized() { return From(SN.Quaternion.Normalize(N)); }
 		SN.Quaternion N { get { return new SN.Quaternion(x, y, z, w); } }
 		static Quaternion From(SN.Quaternion q) { return new Quaternion(q.X, q.Y, q.Z, q.W); }
 		static float Degrees(float radians) { return (radians / Mathf.Deg2Rad + 360f) % 360f; }

@@ -311,7 +311,6 @@ namespace UnityEngine {
 			set { localPosition = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * (value - parentTransform.position); }
 		}
 
-		/** A zero quaternion is taken as no rotation. */
 		public Quaternion localRotation {
 			get { return localRotationValue; }
 			set { localRotationValue = value.Normalized(); }
