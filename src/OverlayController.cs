@@ -222,7 +222,7 @@ public class OverlayController : MonoBehaviour {
 	 * React to twisting touches.
 	 */
 	private void OnTwist(Gesture gesture) {
-		GameObject overlay = (GameObject)overlays[indexOfCurrentlyDisplayedOverlay];
+		GameObject overlay = overlays[indexOfCurrentlyDisplayedOverlay];
 		// Twist angle is applied around z, the axis facing the orthographic camera.
 		overlay.transform.Rotate(new Vector3(0, 0, gesture.twistAngle));
 	}
@@ -312,7 +312,7 @@ public class OverlayController : MonoBehaviour {
 		Vector3 delta = lastPosition - worldPosition;
 		lastPosition = worldPosition;
 
-		GameObject overlay = (GameObject)overlays[indexOfCurrentlyDisplayedOverlay];
+		GameObject overlay = overlays[indexOfCurrentlyDisplayedOverlay];
 		overlay.transform.position = overlay.transform.position + new Vector3(-delta.x, -delta.y, 0);
 	}
 
@@ -328,7 +328,7 @@ public class OverlayController : MonoBehaviour {
 		// each axis.
 		float scaleDelta = deltaPinch / 250f;
 
-		GameObject overlay = (GameObject)overlays[indexOfCurrentlyDisplayedOverlay];
+		GameObject overlay = overlays[indexOfCurrentlyDisplayedOverlay];
 
 		Vector3 scale = overlay.transform.localScale;
 		// Rejects any step that would leave x scale outside 0.1 to 5; y and z change equally but
