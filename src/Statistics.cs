@@ -1,5 +1,4 @@
 using System;
-using PlayerPrefs = UnityEngine.PlayerPrefs;
 using UnityEngine;
 
 /**
