@@ -152,8 +152,8 @@ public class DeviceDetective : MonoBehaviour
 	{
 		// At 480 dpi, 1080 px / 3 = 360, which means Phone. A dpi of 0 divides by zero and yields
 		// Tablet.
-		var ppcm = Mathf.Round (Screen.dpi / 160f * 2f) / 2f;
-		var physicalWidth = Screen.width / ppcm;
+		var desiredGUIDensity = Mathf.Round (Screen.dpi / 160f * 2f) / 2f;
+		var physicalWidth = Screen.width / desiredGUIDensity;
 
 		if (physicalWidth >= 600)
 		{
